@@ -220,8 +220,8 @@ public class Level1 : ILevel {
 			_valid_ans_list[11].dialog_s.Add("I move the rod to the window.");
 			_valid_ans_list[11].dialog_s.Add("I can't move the rod to the window, the table had been moved to the window, I need to move the table away first.");
 			_valid_ans_list[11].dialog_s.Add("I can't move the rod to the window. The rod is clamped between the table and the door, I have to move the table away first.");
-			_valid_ans_list[11].dialog_s.Add("I can't move the rod, I am standing on the table!");
 			_valid_ans_list[11].dialog_s.Add("I can't move the rod, I am climbing the rod!");
+			_valid_ans_list[11].dialog_s.Add("I can't move the rod, I am standing on the table!");
 			_valid_ans_list[12].dialog_s.Add("I have climbed the rod, I can see the \"ceiling\". (obtain \"ceiling\")");
 			_valid_ans_list[12].dialog_s.Add("I climbed the rod using my hands; but the rod had nothing to support it except the wall, I fell down...");
 			_valid_ans_list[12].dialog_s.Add("Where should I put the rod?");

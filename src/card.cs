@@ -388,7 +388,7 @@ public class card : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHand
         // Adds the recorded end-of-row gap for every full row already passed; a zero entry is
         // created if none exists yet.
         for (int i = 0; i < Mathf.FloorToInt(w/700); i++) {
-            if (Initialized_Game.empty_chunk.Count == 0) 
+            if (Initialized_Game.empty_chunk.Count <= i) 
             {
                 Initialized_Game.empty_chunk.Add(0);
                 Initialized_Game.empty_chunk_right_id.Add(card_id);

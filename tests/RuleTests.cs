@@ -26,6 +26,22 @@ public class RuleTests
     }
 
     [Fact]
+    public void TheRodRefusalsNameWhereThePlayerStandsInEnglish()
+    {
+        var level = Game.Level(chinese: false);
+        string Say(int left, int middle, int right) => level.GetDialogue(new Ans(left, middle, right));
+
+        Say(6, 3, 7);
+        Assert.Equal("I stepped on the table and reached to the window, now what?...", Say(0, 3, 7));
+        Assert.Equal("I can't move the rod, I am standing on the table!", Say(10, 3, 7));
+        Say(0, 3, 6);
+        Say(10, 3, 2);
+        Say(6, 3, 10);
+        Assert.StartsWith("I have climbed the rod", Say(0, 8, 10));
+        Assert.Equal("I can't move the rod, I am climbing the rod!", Say(10, 3, 7));
+    }
+
+    [Fact]
     public void AnAnswerGivesItsCardsOnlyTheFirstTime()
     {
         Game.Start();
@@ -64,6 +80,23 @@ public class RuleTests
         Game.Run("click room", "wait 1");
         Assert.Equal(new Vector3(-266, -72), Game.Position("inspect"));
         Assert.Equal(new Vector3(240, -72), Game.Position("I"));
+    }
+
+    [Fact]
+    public void ACardReturnsToTheTrayAfterARowFilledExactly()
+    {
+        Game.Start();
+        Game.Run("click level1", "wait 1", "click enter");
+        // Widths with which the second row ends exactly at 700 once I has left the tray.
+        float[] widths = { 100, 290, 390, 280 };
+        for (int id = 0; id < widths.Length; id++)
+            Initialized_Game.card_list[id].GetComponent<RectTransform>().sizeDelta = new Vector2(widths[id], 50);
+        Game.Run("key space", "wait 3.5", "click I", "wait 1");
+        Assert.Equal(Game.Position("slot1"), Game.Position("I"));
+
+        Game.Run("click I", "wait 1");
+        Assert.Equal(new Vector3(-292, -192), Game.Position("I"));
+        Assert.Equal(-1, card.slot_inserted[0]);
     }
 
     [Fact]
