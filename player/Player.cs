@@ -31,7 +31,7 @@ public static class Player
     /// <summary>Carries out one typed command, then runs its frames; returns what went wrong, or null.</summary>
     public static string Do(string line)
     {
-        string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string[] w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
         string error = null;
         int frames = 1;
         // As in Unity, an exception thrown by a script's input handler is written to standard
