@@ -70,8 +70,8 @@ public static class Player
         }
         else if (w is ["key", "space"])
             Input.PressKey(KeyCode.Space);
-        else if (w is ["slide", _, string v] && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float value) && target.GetComponent<Slider>() != null)
-            target.GetComponent<Slider>().value = value;
+        else if (w is ["slide", _, string v] && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float value) && target.GetComponent<Slider>() is Slider slider)
+            slider.value = value;
         else if (w is ["wait", string s] && float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
             frames = Math.Max(1, (int)Math.Round(seconds * 60));
         else
