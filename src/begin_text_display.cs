@@ -88,7 +88,8 @@ public class begin_text_display : MonoBehaviour
 
     void Update()
     {
-        if (isAllDone)
+        // Returns only once the collection picture has also faded in fully.
+        if (isAllDone && counter2 >= 1f)
             return;
         // Each skip advances one stage: first it completes the intro text, then it replaces it
         // with the tutorial line.

@@ -107,6 +107,11 @@ public class JobTests
         Assert.StartsWith("（拖曳", intro.text);
         Game.Run("click background");
         Assert.Equal("（拖曳文字卡片至框格內以輸入句子指令。）（輕點空白處可跳過訊息動畫）", intro.text);
+
+        // Two quick taps skip the intro and the tutorial; the tray still fades in whole.
+        Game.Start();
+        Game.Run("click level1", "wait 1", "click enter", "key space", "key space", "wait 1");
+        Assert.Equal(1, Game.Get<Image>("tray").color.a);
     }
 
     [Fact]
