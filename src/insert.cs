@@ -156,16 +156,16 @@ public class insert : MonoBehaviour
         {
             // Clearing the flag makes one drag evaluate the slots once, not on every later frame.
             card.endDragUpdated = false;
-            current_ans = new(card.slot_inserted[0], card.slot_inserted[1], card.slot_inserted[2]);
-            current_valid_ans = level.GetValidAns(current_ans);
-            // An invalid triple returns before previous_ans changes, so dialogue already shown is
-            // left as it is.
+            Ans dropped_ans = new(card.slot_inserted[0], card.slot_inserted[1], card.slot_inserted[2]);
+            current_valid_ans = level.GetValidAns(dropped_ans);
+            // An invalid triple returns before previous_ans and current_ans change, so dialogue
+            // already shown, or still typing, is left as it is.
             if (!current_valid_ans.isValid) return;
             // Re-dropping the same valid combination does not restart its dialogue; only a
             // different triple does.
-            if (!previous_ans.Equals(current_ans))
+            if (!previous_ans.Equals(dropped_ans))
             {
-                previous_ans = current_ans;
+                previous_ans = current_ans = dropped_ans;
                 isDialogPlayed = false;
                 dialog.text = string.Empty;
                 i = 0;

@@ -149,6 +149,13 @@ public class JobTests
         Assert.StartsWith("I \"inspect\" this door", Game.Say("I", "move", "door"));
         Assert.Contains("label (-152, -72) inspect", Player.Show());
         Assert.Contains("label (-14, -72) open", Player.Show());
+
+        // Cards rearranged into no answer while a valid answer types leave that answer's cards to come.
+        Game.Start();
+        Game.EnterLevel();
+        Game.Run("click I", "wait 1", "click move", "wait 1", "click door", "wait 0.3", "click I", "wait 1", "click room", "wait 4");
+        Assert.Equal(new[] { 1, 3, 2 }, card.slot_inserted);
+        Assert.NotNull(GameObject.Find("inspect"));
     }
 
     [Fact]
