@@ -333,7 +333,7 @@ public class Level1 : ILevel {
                 {
                     return _valid_ans_list[14].dialog_s[1];
                 }
-                else if (_movable_item_state[1] == -1)//rod not placed anywhere
+                else if (_movable_item_state[1] == -1 || _movable_item_state[1] == 3)//rod not placed anywhere, or only beside the player
                 {
                     return _valid_ans_list[14].dialog_s[2];
                 }

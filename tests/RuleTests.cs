@@ -23,6 +23,13 @@ public class RuleTests
         // The rod still leans on the table, and the table has not come to the window.
         Assert.StartsWith("When I am climbing the rod, the rod slides off the table", Say(0, 8, 10));
         Assert.Equal("Window is too high, I am not able to go up there...", Say(0, 3, 7));
+
+        // A rod only beside the player leans on nothing, so the table cannot fix it for climbing.
+        level = Game.Level(chinese: false);
+        Assert.Equal("I move the rod to my side.", Say(10, 3, 0));
+        Assert.Equal("I can't move the table to the rod, the rod needs to rely on something first.", Say(6, 3, 10));
+        Assert.StartsWith("I climbed the rod using my hands; but the rod had nothing to support it", Say(0, 8, 10));
+        Assert.StartsWith("The ceiling is too high", Say(0, 5, 11));
     }
 
     [Fact]
