@@ -251,11 +251,11 @@ public class card : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHand
             if (!isInitiated)
             {
                 isInitiated = true;
-                // Card 3 gets its English label swapped once, after the first card finishes its
-                // transition.
-                if (card_id == 3 && !menu.isChinese)
-                    this.transform.GetChild(0).GetComponent<Text>().text = "move to";
             }
+            // Card 3 gets its English label swapped after its own transition, whichever card
+            // finishes first.
+            if (card_id == 3 && !menu.isChinese)
+                this.transform.GetChild(0).GetComponent<Text>().text = "move to";
             
         }
 
