@@ -5,11 +5,11 @@ public class begin_text_display : MonoBehaviour
 {
     private float counter;
     private float counter_max;
-    private float counter2;
-    private float counter3;
+    private float fading_counter;
+    private float halt_counter;
     private float counter_max_ch = 15f;
     private float counter_max_eng = 30f;
-    private float counter3_max = 2f;
+    private float halt_counter_max = 2f;
     public static bool text_finished;
     public GameObject[] initial_cards;
     string s;
@@ -51,8 +51,8 @@ public class begin_text_display : MonoBehaviour
     {
         isAllDone = false;
         counter = 0f;
-        counter2 = 0f;
-        counter3 = 0f;
+        fading_counter = 0f;
+        halt_counter = 0f;
         text_finished = false;
         i = 0;
         j = 0;
@@ -89,7 +89,7 @@ public class begin_text_display : MonoBehaviour
     void Update()
     {
         // Returns only once the collection picture has also faded in fully.
-        if (isAllDone && counter2 >= 1f)
+        if (isAllDone && fading_counter >= 1f)
             return;
         // Each skip advances one stage: first it completes the intro text, then it replaces it
         // with the tutorial line.
@@ -143,9 +143,9 @@ public class begin_text_display : MonoBehaviour
                     isHalting = true;
                 }
 
-                if (counter3 == 1) {
+                if (halt_counter == 1) {
                     j++;
-                    counter3 = 0;
+                    halt_counter = 0;
                     // j indexes past the last halt if the running sum never reaches s.Length, so
                     // halt totals must cover the full string.
                     sub += halt[j];
@@ -153,17 +153,17 @@ public class begin_text_display : MonoBehaviour
                     isHalting = false;
                 }
                 else
-                    counter3 = Mathf.Lerp(0f, 1f, Mathf.MoveTowards(counter3, 1f, Time.deltaTime * counter3_max));
+                    halt_counter = Mathf.Lerp(0f, 1f, Mathf.MoveTowards(halt_counter, 1f, Time.deltaTime * halt_counter_max));
             }
         }
 
         // Fades the collection picture in over about half a second once the intro text is
         // complete.
-        if (text_finished && counter2 < 1f)
+        if (text_finished && fading_counter < 1f)
         {
-            counter2 = Mathf.Lerp(0f, 1f, Mathf.MoveTowards(counter2, 1f, Time.deltaTime * 2));
+            fading_counter = Mathf.Lerp(0f, 1f, Mathf.MoveTowards(fading_counter, 1f, Time.deltaTime * 2));
             collection_pic.color = new Color(collection_pic.color.r, collection_pic.color.g, 
-                collection_pic.color.b, counter2);
+                collection_pic.color.b, fading_counter);
         }
 
 
