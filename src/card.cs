@@ -36,7 +36,7 @@ public class card : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHand
     static Vector3[] slots = new Vector3[3];
 
     private float speed;
-    private int level;
+    private int row;
 
     /// <summary>
     /// Card id held by each slot, -1 when empty; filled in by Initialized_Game.
@@ -59,7 +59,7 @@ public class card : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHand
     // Start is called before the first frame update
     void Start()
     {   
-        level = 0;
+        row = 0;
 
         this.transform.SetAsLastSibling();
 
@@ -396,24 +396,24 @@ public class card : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHand
             w += Initialized_Game.empty_chunk[i] + tol;
         }
 
-        float space = w % 700f; // space left on current level
+        float space = w % 700f; // space left on current row
         
         // check whether width of current card will exceed 700
         if ((space + this.GetComponent<RectTransform>().sizeDelta.x + tol) > 700) {
             w += (700-space) + tol;
-            level = Mathf.FloorToInt(w/700);
-            if (level > Initialized_Game.empty_chunk.Count) {
+            row = Mathf.FloorToInt(w/700);
+            if (row > Initialized_Game.empty_chunk.Count) {
                 Initialized_Game.empty_chunk.Add(700 - space);
                 Initialized_Game.empty_chunk_right_id.Add(card_id);
             }
             else {
-                Initialized_Game.empty_chunk[level-1] = 700 - space;
-                Initialized_Game.empty_chunk_right_id[level-1] = card_id;
+                Initialized_Game.empty_chunk[row-1] = 700 - space;
+                Initialized_Game.empty_chunk_right_id[row-1] = card_id;
             }
-            end_pos = start_end_pos + new Vector3(tol + this.GetComponent<RectTransform>().sizeDelta.x*0.5f, -level*60);
+            end_pos = start_end_pos + new Vector3(tol + this.GetComponent<RectTransform>().sizeDelta.x*0.5f, -row*60);
         } else {
-            level = Mathf.FloorToInt(w/700);
-            end_pos = start_end_pos + new Vector3(space + this.GetComponent<RectTransform>().sizeDelta.x*0.5f, -level*60);
+            row = Mathf.FloorToInt(w/700);
+            end_pos = start_end_pos + new Vector3(space + this.GetComponent<RectTransform>().sizeDelta.x*0.5f, -row*60);
         }
 
         if (!isFound) {
@@ -439,15 +439,15 @@ public class card : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHand
 
                 // Gaps from this card's row onward are cleared, since every later card will be
                 // placed again.
-                for (int j = level; j < Initialized_Game.empty_chunk.Count; j++)
+                for (int j = row; j < Initialized_Game.empty_chunk.Count; j++)
                 {
                     Initialized_Game.empty_chunk[j] = 0;
                 }
 
-                if (level != 0)
+                if (row != 0)
                 {
-                    if (card_id == Initialized_Game.empty_chunk_right_id[level - 1])
-                        Initialized_Game.empty_chunk[level - 1] = 0;
+                    if (card_id == Initialized_Game.empty_chunk_right_id[row - 1])
+                        Initialized_Game.empty_chunk[row - 1] = 0;
                 }
                 Initialized_Game.collected_card_width.RemoveAt(i);
                 Initialized_Game.collected_card_id.RemoveAt(i);
