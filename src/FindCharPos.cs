@@ -26,9 +26,8 @@ public class FindCharPos : MonoBehaviour
         textGen.Populate(tempStr, settings);
 
         string tempStr2 = textComp2.text;
-        TextGenerationSettings settings2 = new TextGenerationSettings();
         Vector2 extents2 = textComp2.gameObject.GetComponent<RectTransform>().rect.size;
-        settings2 = textComp2.GetGenerationSettings(extents2);
+        TextGenerationSettings settings2 = textComp2.GetGenerationSettings(extents2);
 
         textGen2 = new TextGenerator(tempStr2.Length);
         textGen2.Populate(tempStr2, settings2);
