@@ -12,6 +12,9 @@ static class Game
 {
     public static string DataFile => Path.Combine(Application.persistentDataPath, "data.json");
 
+    /// <summary>The level that data.json holds.</summary>
+    public static int SavedLevel => JsonUtility.FromJson<GameProgress>(File.ReadAllText(DataFile)).level;
+
     /// <summary>Starts the player on a fresh data folder (holding savedLevel, if given); returns what it prints from then on.</summary>
     public static StringWriter Start(int? savedLevel = null)
     {

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -10,7 +9,7 @@ public class JobTests
     public void FirstStartSavesLevelZeroAndShowsTheChineseMenuWithTheLock()
     {
         Game.Start();
-        Assert.Equal(0, JsonUtility.FromJson<GameProgress>(File.ReadAllText(Game.DataFile)).level);
+        Assert.Equal(0, Game.SavedLevel);
         string screen = Player.Show();
         foreach (string line in new[] { "title (0, 300) 文字獄", "level1 (0, 100) 第壹獄", "level2 (0, -50) 第貳獄\\n（待續）", "quit (0, -300) 出獄", "level2_lock (0, -50)" })
             Assert.Contains(line, screen);
@@ -169,12 +168,12 @@ public class JobTests
             ("rod", "move", "door"), ("table", "move", "rod"), ("I", "climb", "rod"), ("I", "open", "ceiling"),
             ("I", "move", "table"), ("table", "move", "window"), ("rod", "move", "table"), ("I", "move", "door") })
             Game.Say(left, middle, right);
-        Assert.Equal(0, JsonUtility.FromJson<GameProgress>(File.ReadAllText(Game.DataFile)).level);
+        Assert.Equal(0, Game.SavedLevel);
 
         Assert.Equal("門打開了！我逃出去了！", Game.Say("key", "open", "door"));
         Assert.Contains("sound: door_opens", output.ToString());
         Assert.Contains("congratulation (0, 0) （第一獄完）", Player.Show());
-        Assert.Equal(1, JsonUtility.FromJson<GameProgress>(File.ReadAllText(Game.DataFile)).level);
+        Assert.Equal(1, Game.SavedLevel);
 
         Game.Run("click settings", "click main_menu");
         Assert.DoesNotContain("level2_lock", Player.Show());

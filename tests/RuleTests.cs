@@ -111,6 +111,6 @@ public class RuleTests
     {
         Game.Start(savedLevel: 2);
         Assert.Contains("level2_lock", Player.Show());
-        Assert.Equal(2, JsonUtility.FromJson<GameProgress>(File.ReadAllText(Game.DataFile)).level);
+        Assert.Equal(2, Game.SavedLevel);
     }
 }
